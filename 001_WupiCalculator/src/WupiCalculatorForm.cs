@@ -1111,6 +1111,13 @@ namespace WupiCalculator
 			// menu entries exist before the form is first shown.
 			SetupSystemMenu();
 		}
+
+		// The main entry point of the application: it runs the calculator window.
+		[STAThread]
+		static void Main()
+		{
+			Application.Run(new WupiCalculatorForm());
+		}
 		
 		// adds a separator and an "About" entry to the system menu of the window
 		private void SetupSystemMenu () 
@@ -2081,7 +2088,7 @@ namespace WupiCalculator
 		{
 			int str_Ticks = 0;
 			// Reads the ticks for license 1 after the charge has been made.
-			str_Ticks=WupiEngine.Wupi.QueryInfo(1,WupiEngine.QueryInfoOption.QueryInfoOptions_Ticks);
+			str_Ticks=WupiEngine.Wupi.QueryInfo(1,WupiEngine.QueryInfoOption.UnitCounter);
 			
 			// Zero or a negative count switches the calculator off; disable also clears the
 			// display and the message field before the label is set.
@@ -2195,7 +2202,7 @@ namespace WupiCalculator
 			{	
 				str_Ticks = 0;
 				//Query for Ticks with Option:Ticks
-				str_Ticks = Wupi.QueryInfo(1,WupiEngine.QueryInfoOption.QueryInfoOptions_Ticks);
+				str_Ticks = Wupi.QueryInfo(1,WupiEngine.QueryInfoOption.UnitCounter);
 				// A negative tick count aborts switch-on without enabling anything. Zero ticks
 				// passes the license check but leaves the calculator off.
 				if (str_Ticks < 0)
