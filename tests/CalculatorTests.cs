@@ -95,5 +95,17 @@ namespace WupiCalculator.Tests
 				Assert.True(Get<Button>(form, "buttonOn").Enabled);
 			}
 		}
+
+		[Fact]
+		public void EqualAppliesEveryWaitingOperatorOfEqualOrHigherRank()
+		{
+			using (WupiCalculatorForm form = Behind())
+			{
+				Assert.Equal("3", Press(form, Command.One, Command.Zero, Command.Sub, Command.Two, Command.Multiply,
+					Command.Three, Command.Sub, Command.One, Command.Equal));
+				Assert.Equal("17", Press(form, Command.Two, Command.Multiply, Command.Three, Command.CalcPower,
+					Command.Two, Command.Sub, Command.One, Command.Equal));
+			}
+		}
 	}
 }

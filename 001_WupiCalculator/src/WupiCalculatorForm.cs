@@ -1572,11 +1572,12 @@ namespace WupiCalculator
 				}
 				else if (task.IsOperator())
 				{
-					// An operator on the stack with equal or higher rank is applied once before
-					// the new one is pushed. For 2 x 3 + 4, Add ranks below Multiply, so 2·3 = 6
-					// is reduced here and the end gives 6 + 4 = 10. For 5 + 3 x 8 nothing is
-					// reduced here, and the final loop gives 3·8 = 24, then 5 + 24 = 29.
-					if ((operatorStack.Count > 0) && task.IsLessThanOrEqualTo(operatorStack.Peek()))
+					// Operators on the stack with equal or higher rank are applied, one after the
+					// other, before the new one is pushed. For 2 x 3 + 4, Add ranks below Multiply,
+					// so 2·3 = 6 is reduced here and the end gives 6 + 4 = 10; for 10 - 2 x 3 - 1
+					// both 2·3 and 10 - 6 are reduced before the second -, giving 3. For 5 + 3 x 8
+					// nothing is reduced here, and the final loop gives 3·8 = 24, then 5 + 24 = 29.
+					while ((operatorStack.Count > 0) && task.IsLessThanOrEqualTo(operatorStack.Peek()))
 					{
 						DoBinaryEval(operatorStack, numberStack);
 					}
