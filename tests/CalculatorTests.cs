@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-using WupiCalculator;
 using Command = WupiCalculator.WupiCalculatorForm.Command;
 
 namespace WupiCalculator.Tests
