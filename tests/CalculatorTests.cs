@@ -104,6 +104,7 @@ namespace WupiCalculator.Tests
 					Command.Three, Command.Sub, Command.One, Command.Equal));
 				Assert.Equal("17", Press(form, Command.Two, Command.Multiply, Command.Three, Command.CalcPower,
 					Command.Two, Command.Sub, Command.One, Command.Equal));
+				Assert.Equal("4", Press(form, Command.Two, Command.CalcPower, Command.Three, Command.Div, Command.Two, Command.Equal));
 			}
 		}
 
@@ -135,6 +136,7 @@ namespace WupiCalculator.Tests
 				Assert.Equal(Convert.ToString(-12.05), Click(form, "buttonNeg"));
 				Assert.Equal("0", Click(form, "buttonC"));
 				Assert.Equal(Convert.ToString(0.5), Click(form, "buttonDot", "button5"));
+				Assert.Equal(Convert.ToString(0.5), Click(form, "button7", "buttonEqual", "buttonDot", "button5"));
 			}
 		}
 
@@ -201,6 +203,7 @@ namespace WupiCalculator.Tests
 				Assert.Equal("8", Press(form, Command.CalcRoot));
 				Assert.Equal(Convert.ToString(0.125), Press(form, Command.CalcRecipro));
 				Assert.Equal("0", Press(form, Command.ClearEntry, Command.CalcRecipro));
+				Assert.Equal("5", Press(form, Command.ClearEntry, Command.Four, Command.CalcRoot, Command.Five));
 			}
 		}
 
@@ -218,6 +221,8 @@ namespace WupiCalculator.Tests
 				Assert.Equal("-1", Press(form, Command.Cos));
 				Assert.Equal(0, double.Parse(Press(form, Command.Pi, Command.Sin)), 12);
 				Assert.Equal(Math.Tan(1), double.Parse(Press(form, Command.ClearEntry, Command.One, Command.Tan)), 12);
+				Assert.Equal(Convert.ToString(5 + Math.PI), Press(form, Command.Five, Command.Add, Command.Two, Command.Pi, Command.Equal));
+				Assert.Equal("1", Press(form, Command.Pi, Command.One));
 			}
 		}
 
@@ -227,6 +232,7 @@ namespace WupiCalculator.Tests
 			using (WupiCalculatorForm form = Behind())
 			{
 				Assert.Equal("120", Press(form, Command.Five, Command.OpFactorial));
+				Assert.Equal("2", Press(form, Command.Two));
 				Assert.Equal("10", Press(form, Command.ClearEntry, Command.Five, Command.OpBinomial, Command.Two, Command.Equal));
 				Assert.Equal("-1", Press(form, Command.Two, Command.OpBinomial, Command.Five, Command.Equal));
 

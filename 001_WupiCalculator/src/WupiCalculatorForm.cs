@@ -88,9 +88,9 @@ namespace WupiCalculator
 		{
 			/// <summary>
 			/// The numeric order matters twice. DoCalc uses it as operator precedence through
-			/// IsLessThanOrEqualTo, and ToString uses the operator values 0 to 5 as indexes into
-			/// Symbols. Nil marks an empty list and TaskNumber a number entry; both lie outside the
-			/// Add..Divide range that IsOperator accepts.
+			/// IsLessThanOrEqualTo, which ranks Divide as Multiply, and ToString uses the operator
+			/// values 0 to 5 as indexes into Symbols. Nil marks an empty list and TaskNumber a
+			/// number entry; both lie outside the Add..Divide range that IsOperator accepts.
 			/// </summary>
 			public enum TaskType 
 			{ 
@@ -115,11 +115,11 @@ namespace WupiCalculator
 			/// the next fractional digit (10 for tenths, 100 for hundredths), and DoDigit
 			/// multiplies it by ten after each digit.
 			/// </summary>
-			private int       DecimalFactorValue;
+			private double    DecimalFactorValue;
 			/// <summary>
-			/// Set once a number is finished: followed by an operator, produced by DoCalc or
-			/// recalled from memory. DoDigit then replaces that number with a fresh zero instead of
-			/// appending to it.
+			/// Set once a number is finished: followed by an operator, produced by DoCalc or a
+			/// function key, or recalled from memory or as π. DoDigit and DoDecimal then replace
+			/// that number with a fresh zero instead of appending to it.
 			/// </summary>
 			private bool      IsSealedValue;
 
@@ -161,7 +161,7 @@ namespace WupiCalculator
 				}
 			}
 			
-			public int DecimalFactor
+			public double DecimalFactor
 			{
 				get
 				{
@@ -216,13 +216,14 @@ namespace WupiCalculator
 			}
 
 			/// <summary>
-			/// Compares raw enum values, ranking Add &lt; Subtract &lt; Multiply &lt; Power &lt;
-			/// Binominal &lt; Divide. DoCalc uses this to decide whether the operator already on
-			/// its stack is applied first.
+			/// Compares enum values with Divide taken as Multiply, ranking Add &lt; Subtract &lt;
+			/// Multiply = Divide &lt; Power &lt; Binominal. DoCalc uses this to decide whether the
+			/// operator already on its stack is applied first.
 			/// </summary>
 			public bool IsLessThanOrEqualTo(Task TaskCompare)
 			{
-				return Type <= TaskCompare.Type;
+				return (Type == TaskType.Divide ? TaskType.Multiply : Type)
+					<= (TaskCompare.Type == TaskType.Divide ? TaskType.Multiply : TaskCompare.Type);
 			}
 			
 			public override string ToString()
@@ -1144,6 +1145,7 @@ namespace WupiCalculator
 					AboutForm about = new AboutForm();
 					// ShowDialog is modal and blocks until the dialog closes.
 					about.ShowDialog();
+					about.Dispose();
 				}
 			}
 		}
@@ -1270,8 +1272,12 @@ namespace WupiCalculator
 		// Set the decimal point - used with the decimal key.
 		public void DoDecimal()
 		{
-			// After an operator, or on an empty list, the decimal key starts a new 0, so ". 5"
-			// enters 0.5.
+			// A sealed number (a result or recalled value) is dropped like in DoDigit. After an
+			// operator, or on an empty list, the decimal key starts a new 0, so ". 5" enters 0.5.
+			if (CurrentTask().IsNumber() && CurrentTask().IsSealed)
+			{
+				RemoveCurrentTask();
+			}
 			if (!CurrentTask().IsNumber())
 			{
 				AddNumberTask(new Number(0));
@@ -1302,6 +1308,7 @@ namespace WupiCalculator
 			{
 				// For a negative number, Math.Sqrt gives NaN.
 				CurrentTask().TaskNumber = Number.Squ(CurrentTask().TaskNumber);
+				CurrentTask().IsSealed = true;
 			}
 		}
 
@@ -1310,6 +1317,7 @@ namespace WupiCalculator
 			if (CurrentTask().IsNumber())
 			{
 				CurrentTask().TaskNumber = Number.Multiply(CurrentTask().TaskNumber, CurrentTask().TaskNumber);
+				CurrentTask().IsSealed = true;
 			}
 		}
 
@@ -1328,6 +1336,7 @@ namespace WupiCalculator
 			{
 				// The reciprocal goes through Divide, so 1/x of 0 shows 0 rather than infinity.
 				CurrentTask().TaskNumber = Number.Divide(new Number(1), CurrentTask().TaskNumber);
+				CurrentTask().IsSealed = true;
 			}
 		}
 
@@ -1374,8 +1383,14 @@ namespace WupiCalculator
 		
 		public void DoPi()
 		{
-			// Appends π as a new task whatever the last task is.
+			// Like a recalled value, π replaces a number being typed or follows an operator, and
+			// is sealed so that the next digit starts a new number.
+			if (CurrentTask().IsNumber())
+			{
+				RemoveCurrentTask();
+			}
 			AddNumberTask(Number.Pi());;
+			CurrentTask().IsSealed = true;
 		}
 
 		public void DoSin()
@@ -1392,6 +1407,7 @@ namespace WupiCalculator
 				{
 					CurrentTask().TaskNumber = Number.SinRAD(CurrentTask().TaskNumber);
 				}
+				CurrentTask().IsSealed = true;
 			}
 		}
 		
@@ -1409,6 +1425,7 @@ namespace WupiCalculator
 				{
 					CurrentTask().TaskNumber = Number.CosRAD(CurrentTask().TaskNumber);
 				}
+				CurrentTask().IsSealed = true;
 			}
 		}
 
@@ -1426,6 +1443,7 @@ namespace WupiCalculator
 				{
 					CurrentTask().TaskNumber = Number.TanRAD(CurrentTask().TaskNumber);
 				}
+				CurrentTask().IsSealed = true;
 			}
 		}
 		
@@ -1450,6 +1468,7 @@ namespace WupiCalculator
 					else
 					{
 						CurrentTask().TaskNumber = Number.Factorial(CurrentTask().TaskNumber);
+						CurrentTask().IsSealed = true;
 					}
 				}
 				catch (System.FormatException exc)
