@@ -137,6 +137,7 @@ namespace WupiCalculator.Tests
 				Assert.Equal("0", Click(form, "buttonC"));
 				Assert.Equal(Convert.ToString(0.5), Click(form, "buttonDot", "button5"));
 				Assert.Equal(Convert.ToString(0.5), Click(form, "button7", "buttonEqual", "buttonDot", "button5"));
+				Assert.Equal("-12", Click(form, "buttonC", "button1", "buttonNeg", "button2"));
 			}
 		}
 

@@ -1499,6 +1499,11 @@ namespace WupiCalculator
 			if (CurrentTask().Type == Task.TaskType.TaskNumber)
 			{
 				Task task = CurrentTask();
+				// After +/- the digit takes the number's sign, so 1 +/- 2 gives -12.
+				if (task.TaskNumber.ToString().StartsWith("-"))
+				{
+					n = -n;
+				}
 				// Integer part: each digit shifts the number one place, so 12 followed by 3 gives
 				// 12·10 + 3 = 123.
 				if (task.DecimalFactor == 0)
