@@ -1189,7 +1189,7 @@ namespace WupiCalculator
 			// empty list yields a Nil task, which ends DoCalc's loop.
 			if ((TaskList != null) && (TaskList.Count > 0))
 			{
-				Task task = (Task)TaskList[0];
+				Task task = TaskList[0];
 				TaskList.RemoveAt(0);
 				return task;
 			}
@@ -1205,7 +1205,7 @@ namespace WupiCalculator
 			// change made through it is lost.
 			if ((TaskList != null) && (TaskList.Count > 0))
 			{
-				return (Task)TaskList[TaskList.Count - 1];
+				return TaskList[TaskList.Count - 1];
 			}
 			// empty list!
 			return new Task(Task.TaskType.Nil);
@@ -1389,7 +1389,7 @@ namespace WupiCalculator
 			{
 				RemoveCurrentTask();
 			}
-			AddNumberTask(Number.Pi());;
+			AddNumberTask(Number.Pi());
 			CurrentTask().IsSealed = true;
 		}
 
@@ -2100,8 +2100,7 @@ namespace WupiCalculator
 					textBoxMsg.Text += "\r\n";
 
 			// The time comes from DateTime.Now as a long time string in the current culture.
-			System.DateTime tempTimeStamp = System.DateTime.Now;
-			textBoxMsg.Text += tempTimeStamp.ToLongTimeString() + ": " + message;
+			textBoxMsg.Text += System.DateTime.Now.ToLongTimeString() + ": " + message;
 			// Moving the caret to the end and scrolling keeps the newest line visible in the small
 			// box.
 			textBoxMsg.Select(textBoxMsg.TextLength, 0);
