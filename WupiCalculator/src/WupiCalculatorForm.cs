@@ -1395,7 +1395,7 @@ namespace WupiCalculator
 
 		public void DoSin()
 		{
-			if (CurrentTask().IsNumber() && CurrentTask().IsNumber())
+			if (CurrentTask().IsNumber())
 			{
 				// Degrees are multiplied by π/180, so 30 gives about 0.5; in RAD mode the value
 				// goes straight to Math.Sin.
@@ -1413,7 +1413,7 @@ namespace WupiCalculator
 		
 		public void DoCos()
 		{
-			if (CurrentTask().IsNumber() && CurrentTask().IsNumber())
+			if (CurrentTask().IsNumber())
 			{
 				if (radioButtonDEG.Checked)
 				{
@@ -1431,7 +1431,7 @@ namespace WupiCalculator
 
 		public void DoTan()
 		{
-			if (CurrentTask().IsNumber() && CurrentTask().IsNumber())
+			if (CurrentTask().IsNumber())
 			{
 				if (radioButtonDEG.Checked)
 				{
