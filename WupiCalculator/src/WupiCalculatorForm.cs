@@ -321,7 +321,7 @@ namespace WupiCalculator
 				return new Number(a.numValue + b.numValue);
 			}
 			// Getting the square root of a number
-			public static Number Squ(Number a)
+			public static Number Root(Number a)
 			{
 				return new Number(Math.Sqrt(a.numValue));
 			}
@@ -1307,7 +1307,7 @@ namespace WupiCalculator
 			if (CurrentTask().IsNumber())
 			{
 				// For a negative number, Math.Sqrt gives NaN.
-				CurrentTask().TaskNumber = Number.Squ(CurrentTask().TaskNumber);
+				CurrentTask().TaskNumber = Number.Root(CurrentTask().TaskNumber);
 				CurrentTask().IsSealed = true;
 			}
 		}
