@@ -536,7 +536,7 @@ namespace WupiCalculator
 		/// whose identifier WndProc later matches.
 		/// </summary>
 		[DllImport("user32.dll")]
-		extern static int AppendMenu (int hMenu, int Flagsw, int IDNewItem, string lpNewItem);
+		extern static int AppendMenu (int hMenu, int Flags, int IDNewItem, string lpNewItem);
 
 		/// <summary>
 		/// Managed components are released only when disposing is true; the base form then releases
