@@ -65,7 +65,7 @@ namespace WupiEngine
 				// For example, 0x00050014 splits into 0x0005 and 0x0014, giving version 5.20.
 				return ( new Version(
 					(int)(MinimumDriverVersion >> 16),
-					(int)(MinimumDriverVersion & 65535) ) );
+					(int)(MinimumDriverVersion & 0xFFFF) ) );
 			}
 		}
 
